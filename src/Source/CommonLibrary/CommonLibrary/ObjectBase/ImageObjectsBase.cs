@@ -1,0 +1,9 @@
+namespace CommonLibrary.ObjectBase
+{
+    /// <summary>
+    /// デザインに配置するイメージオブジェクト
+    /// </summary>
+    public class ImageObjectsBase : PhotoBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace CommonLibrary
+{
+    /// <summary>
+    /// オブジェクトの種類
+    /// </summary>
+    public enum ObjectType
+    {
+        Object,
+    }
+}
