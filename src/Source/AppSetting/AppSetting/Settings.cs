@@ -183,7 +183,7 @@ namespace AppSetting
             {
                 foreach (PhotoBase item in photoList)
                 {
-                    if ((object)item != null)
+                    if (item != null)
                     {
                         item.Dispose();
                     }
@@ -194,7 +194,7 @@ namespace AppSetting
             {
                 foreach (ImageObjectsBase item in objectList)
                 {
-                    if ((object)item != null)
+                    if (item != null)
                     {
                         item.Dispose();
                     }
