@@ -141,7 +141,7 @@ namespace AppSetting
                 XmlSerializer serializer = new XmlSerializer(typeof(Settings));
                 if (serializer != null)
                 {
-                    TextWriter writer = new StreamWriter(GetPath(), false, Encoding.GetEncoding("utf-8"));
+                    TextWriter writer = new StreamWriter(path, false, Encoding.GetEncoding("utf-8"));
                     try
                     {
                         serializer.Serialize(writer, setting);

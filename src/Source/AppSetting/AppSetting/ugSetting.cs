@@ -170,7 +170,7 @@ namespace AppSetting
                     XmlSerializer serializer = new XmlSerializer(typeof(ugSetting));
                     if (serializer != null)
                     {
-                        TextWriter writer = new StreamWriter(GetPath(), false, Encoding.GetEncoding("utf-8"));
+                        TextWriter writer = new StreamWriter(path, false, Encoding.GetEncoding("utf-8"));
 
                         try
                         {
