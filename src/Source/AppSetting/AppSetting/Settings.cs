@@ -41,7 +41,7 @@ namespace AppSetting
         public string objectLoadPath  = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
         public string objectSavePath  = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
         public DesignSize designSize  = DesignSize.DesignSize10X15;                              // ユーザーが最後に使用していたデザインサイズ
-        public PointF userOffset = new PointF(0, 0);                                             //プリンタプロファイル
+        public PointF userOffset = PointF.Empty;                                                 //プリンタプロファイル
 
         /// <summary>
         /// コンストラクタ
